@@ -1,0 +1,7 @@
+namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
+{
+	public interface ISpcfDataWrapper<T>
+	{
+		T Data { get; }
+	}
+}

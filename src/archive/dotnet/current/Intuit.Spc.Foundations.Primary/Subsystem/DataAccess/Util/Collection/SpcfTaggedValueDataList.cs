@@ -1,0 +1,42 @@
+using System;
+
+
+using Intuit.Spc.Foundations;
+using Intuit.Spc.Foundations.Commons;
+using Intuit.Spc.Foundations.Portability.Collections;
+using Intuit.Spc.Foundations.Portability.Reflect;
+using Intuit.Spc.Foundations.Portability.Text;
+
+namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
+{
+    public abstract class SpcfTaggedValueDataList<T> : ISpcfTaggedValueDataList<T>
+    {
+        public virtual ISpcfUnmodifiableTaggedValueDataList<T> UnmodifiableTaggedValueDataList
+        {
+            get
+            {
+                return this;
+            }
+        }
+        public abstract ISpcfIterator<Object> ObjectIterator { get; }
+        public abstract SpcfClass[] TypeParams { get; set; }
+        public abstract T Default { get; set; }
+        public abstract ISpcfIterator<ISpcfTaggedValue<T>> TaggedValueIterator { get; }
+        public abstract Type TypeOfT { get; }
+        public abstract int Size { get; }
+        public abstract void EnableDirtyTracking();
+        public abstract void RegisterCollectionChangedNotifier(ISpcfCollectionChangedNotifier a);
+        public abstract bool IsNotifierSet();
+        public abstract bool IsUnmodifiable();
+        public abstract void SetUnmodifiable();
+        public abstract void ClearDirty();
+        public abstract bool IsDirty();
+        public abstract void Clear();
+        public abstract Object ItemGet(int a);
+        public abstract bool IsTagUsed(String a);
+        public abstract SpcfList<T> GetAllValues(String a);
+        public abstract T GetValue(String a);
+        public abstract bool RemoveTag(T a, String b);
+        public abstract void AddTag(T a, String b);
+    }
+}
