@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using NHibernate;
+using NHibernate.Engine;
 using NHibernate.SqlTypes;
 using NHibernate.UserTypes;
 
@@ -34,16 +37,16 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
         /// </summary>
         /// <param name="parameters">Name/Value pairs of the parameters to use.</param>
 
-        public void SetParameterValues(IDictionary parameters)
+        public void SetParameterValues(IDictionary<string, string> parameters)
         {
             if (parameters != null)
             {
-                if (parameters[TypeNameParam] != null)
+                if (parameters.ContainsKey(TypeNameParam) && parameters[TypeNameParam] != null)
                 {
                     SetEnumClassName((string)parameters[TypeNameParam]);
                 }
 
-                if (parameters["MaxLength"] != null)
+                if (parameters.ContainsKey("MaxLength") && parameters["MaxLength"] != null)
                 {
                     mMaxLength = Int32.Parse((string)parameters["MaxLength"]);
                 }
@@ -102,7 +105,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
         }
 
         
-        public void NullSafeSet(IDbCommand cmd, object value, int index)
+        public void NullSafeSet(DbCommand cmd, object value, int index, ISessionImplementor session)
         {
             if (value == null)
             {
@@ -110,7 +113,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
             }
             else
             {
-                NHibernateUtil.String.Set(cmd, value.ToString(), index);
+                NHibernateUtil.String.Set(cmd, value.ToString(), index, session);
             }
         }
 
@@ -122,9 +125,9 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
             }
         }
 
-		public object NullSafeGet(IDataReader rs, string[] names, object owner)
+		public object NullSafeGet(DbDataReader rs, string[] names, ISessionImplementor session, object owner)
 		{
-            object toConvert = NHibernateUtil.String.NullSafeGet(rs, names);
+            object toConvert = NHibernateUtil.String.NullSafeGet(rs, names, session);
 
             if (toConvert != null)
             {
@@ -153,6 +156,15 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
                 return null;
             }
             return Enum.Parse(mEnumClass, str, true);
+        }
+
+        public string ToXMLString(object value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            return value.ToString();
         }
 
         public string ObjectToSQLString(object obj)

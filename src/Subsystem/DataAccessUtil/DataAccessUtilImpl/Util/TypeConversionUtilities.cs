@@ -184,7 +184,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
         /// </summary>
         /// <param name="set">SpcfDataSet to convert</param>
         /// <returns>Iesi.Collections.Generic.ISet equivalent of SpcfDataSet</returns>
-        public static Iesi.Collections.Generic.ISet<T> ConvertDataSetToSet<T>(ISpcfDataSet<T> set)
+        public static ISet<T> ConvertDataSetToSet<T>(ISpcfDataSet<T> set)
         {
             if (set != null)
             {
@@ -201,7 +201,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
         /// </summary>
         /// <param name="set">Iesi.Collections.Generic.ISet to convert</param>
         /// <returns>SpcfDataSet equivalent of Iesi.Collections.Generic.ISet</returns>
-        public static SpcfDataSetImpl<T> ConvertSetToDataSet<T>(Iesi.Collections.Generic.ISet<T> set)
+        public static SpcfDataSetImpl<T> ConvertSetToDataSet<T>(ISet<T> set)
         {
             if (set != null)
             {

@@ -81,7 +81,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
 
 		public SpcfTaggedValueDataSetImpl()
 		{
-            mThirdParty = new HashedSet();
+            mThirdParty = new HashSet<object>();
 		}
 
 		public SpcfTaggedValueDataSetImpl(SpcfClass[] typeParams) : this ()
@@ -89,12 +89,12 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
 			TypeParams = typeParams;
 		}
 		
-		public SpcfTaggedValueDataSetImpl(Iesi.Collections.ISet thirdPartySet)
+		public SpcfTaggedValueDataSetImpl(ISet<object> thirdPartySet)
 		{
 			mThirdParty = thirdPartySet;
 		}
 
-		public Iesi.Collections.ISet ToSpecific()
+		public ISet<object> ToSpecific()
 		{
 			if (mUnmodifiable)
 			{
@@ -261,7 +261,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
 
 		public override bool IsTagUsed(string tag)
 		{
-            foreach (ISpcfTaggedValue<T> entry in ToSpecific())
+            foreach (ISpcfTaggedValue<T> entry in mThirdParty)
             {
                 ISpcfUnmodifiableDataSet<string> tags = entry.Tags;
 
@@ -601,7 +601,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
             }
         }
 
-        private Iesi.Collections.ISet mThirdParty;
+        private ISet<object> mThirdParty;
         private bool mUnmodifiable;
         private SpcfClass[] mTypeParams;
         private ISpcfCollectionChangedNotifier mNotifier;
