@@ -26,17 +26,6 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             return SpcfDynamicEntityDataConversionUtilities.ConvertNonNullValueToQueryLong(type, value, scale);
         }
 
-        private static List<T> Drain<T>(SpcfList<T> list)
-        {
-            List<T> items = new List<T>();
-            ISpcfIterator<T> iter = list.Iterator;
-            while (iter.HasNext())
-            {
-                items.Add(iter.Next());
-            }
-            return items;
-        }
-
         [Fact]
         public void DynamicValuesConvertToStringAndBack()
         {
@@ -170,8 +159,8 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
         [Fact]
         public void UniqueListsDropRepeatsAndKeepTheFirstSeenOrder()
         {
-            Assert.Equal(new[] { "b", "a", "c" }, Drain(SpcfTypeConversionUtilities.CreateUniqueListFromList(new List<string> { "b", "a", "b", "c", "a" })));
-            Assert.Equal(new[] { 3, 1, 2 }, Drain(SpcfTypeConversionUtilities.CreateUniqueListFromList(new List<int> { 3, 1, 2 })));
+            Assert.Equal(new[] { "b", "a", "c" }, Items.Of(SpcfTypeConversionUtilities.CreateUniqueListFromList(new List<string> { "b", "a", "b", "c", "a" })));
+            Assert.Equal(new[] { 3, 1, 2 }, Items.Of(SpcfTypeConversionUtilities.CreateUniqueListFromList(new List<int> { 3, 1, 2 })));
         }
 
         [Fact]

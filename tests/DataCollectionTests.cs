@@ -31,16 +31,6 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             }
         }
 
-        private static List<T> Drain<T>(ISpcfIterator<T> iter)
-        {
-            List<T> items = new List<T>();
-            while (iter.HasNext())
-            {
-                items.Add(iter.Next());
-            }
-            return items;
-        }
-
         [Fact]
         public void ListMadeByItsFactoryKeepsItsItemsInOrder()
         {
@@ -52,7 +42,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             Assert.Equal(3, list.Size);
             Assert.Equal("b", list.GetItem(1));
             Assert.True(list.Contains("c"));
-            Assert.Equal(new[] { "a", "b", "c" }, Drain(list.Iterator));
+            Assert.Equal(new[] { "a", "b", "c" }, Items.Of(list.Iterator));
             Assert.Equal(new[] { "a", "b", "c" }, (IEnumerable<string>)list);
             Assert.True(list.Remove("a"));
             Assert.False(list.Remove("x"));
@@ -90,7 +80,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             Assert.Equal(2, map.Size);
 
             Dictionary<string, string> pairs = new Dictionary<string, string>();
-            foreach (SpcfPair<string, string> pair in Drain(map.Iterator))
+            foreach (SpcfPair<string, string> pair in Items.Of(map.Iterator))
             {
                 pairs.Add(pair.KeyItem, pair.ValueItem);
             }
@@ -113,7 +103,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             Assert.Equal(2, set.Size);
             Assert.True(set.Contains("a"));
             Assert.False(set.Contains(1));
-            List<string> items = Drain(set.Iterator);
+            List<string> items = Items.Of(set.Iterator);
             items.Sort(string.CompareOrdinal);
             Assert.Equal(new[] { "a", "b" }, items);
             Assert.True(set.Remove("a"));
@@ -130,8 +120,8 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             set.Add("a");
             set.Add("c");
 
-            Assert.Equal(new[] { "c", "b", "a" }, Drain(set.Iterator));
-            Assert.Equal(new object[] { "c", "b", "a" }, Drain(set.ObjectIterator));
+            Assert.Equal(new[] { "c", "b", "a" }, Items.Of(set.Iterator));
+            Assert.Equal(new object[] { "c", "b", "a" }, Items.Of(set.ObjectIterator));
         }
 
         [Fact]
@@ -172,13 +162,13 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             list.Default = "b@work";
 
             Assert.Equal("a@home", list.GetValue("Home"));
-            Assert.Equal(new[] { "a@home", "c@home" }, Drain(list.GetAllValues("Home").Iterator));
+            Assert.Equal(new[] { "a@home", "c@home" }, Items.Of(list.GetAllValues("Home").Iterator));
             Assert.True(list.IsTagUsed("Work"));
             Assert.Equal("c@home", list.ItemGet(2));
             Assert.Equal("b@work", list.Default);
 
             Assert.True(list.RemoveTag("a@home", "Home"));
-            Assert.Equal(new[] { "c@home" }, Drain(list.GetAllValues("Home").Iterator));
+            Assert.Equal(new[] { "c@home" }, Items.Of(list.GetAllValues("Home").Iterator));
         }
 
         [Fact]

@@ -36,17 +36,6 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
         private static readonly SpcfBasicPropertyId Amount = new SpcfBasicPropertyId("Amount");
         private static readonly SpcfBasicPropertyId Total = new SpcfBasicPropertyId("Total");
 
-        private static List<T> Drain<T>(SpcfList<T> list)
-        {
-            List<T> items = new List<T>();
-            ISpcfIterator<T> iter = list.Iterator;
-            while (iter.HasNext())
-            {
-                items.Add(iter.Next());
-            }
-            return items;
-        }
-
         private static SpcfList<T> ListOf<T>(params T[] items)
         {
             SpcfList<T> list = SpcfFactory.Instance.CreateArrayList<T>();
@@ -75,10 +64,10 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             criteria.AddRange(20, 10);
 
             Assert.Equal(typeof(Invoice), criteria.CriteriaClass);
-            Assert.Equal(new ISpcfExpression[] { equal, not }, Drain(criteria.Expressions));
-            Assert.Equal("Amount", Assert.Single(Drain(criteria.Orders)).PropertyName);
+            Assert.Equal(new ISpcfExpression[] { equal, not }, Items.Of(criteria.Expressions));
+            Assert.Equal("Amount", Assert.Single(Items.Of(criteria.Orders)).PropertyName);
             Assert.False(order.IsAscending());
-            Assert.Equal(new[] { "Customer", "Address" }, Drain(Assert.Single(Drain(criteria.Paths)).Segments).ConvertAll(s => s.PropertyIdName));
+            Assert.Equal(new[] { "Customer", "Address" }, Items.Of(Assert.Single(Items.Of(criteria.Paths)).Segments).ConvertAll(s => s.PropertyIdName));
             Assert.Equal(20, criteria.FirstResult);
             Assert.Equal(10, criteria.MaxResults);
 
@@ -86,7 +75,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             criteria.RemoveOrder(order);
             criteria.RemovePath(path);
             criteria.RemoveRange();
-            Assert.Equal(new ISpcfExpression[] { not }, Drain(criteria.Expressions));
+            Assert.Equal(new ISpcfExpression[] { not }, Items.Of(criteria.Expressions));
             Assert.Equal(0, criteria.Orders.Size);
             Assert.Equal(0, criteria.Paths.Size);
             Assert.Equal(-1, criteria.FirstResult);
