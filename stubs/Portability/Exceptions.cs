@@ -1,20 +1,16 @@
 // Stand-in for the Spc Foundations Portability layer, which is not part of this repository.
 namespace Intuit.Spc.Foundations.Portability
 {
-    /// <summary>Base of the framework's exceptions: a message with the error code and the module that raised it.</summary>
+    /// <summary>Base of the framework's exceptions: a message with its error code. This stand-in keeps no sub-code or module.</summary>
     public abstract class SpcfException : System.Exception
     {
         protected SpcfException(string message, System.Exception cause, int errorCode, int errorSubCode, int moduleId)
             : base(message, cause)
         {
             ErrorCode = errorCode;
-            ErrorSubCode = errorSubCode;
-            ModuleId = moduleId;
         }
 
         public int ErrorCode { get; }
-        public int ErrorSubCode { get; }
-        public int ModuleId { get; }
     }
 
     public class SpcfInvalidOperationException : SpcfException
