@@ -161,6 +161,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
         {
             Assert.Equal(new[] { "b", "a", "c" }, Items.Of(SpcfTypeConversionUtilities.CreateUniqueListFromList(new List<string> { "b", "a", "b", "c", "a" })));
             Assert.Equal(new[] { 3, 1, 2 }, Items.Of(SpcfTypeConversionUtilities.CreateUniqueListFromList(new List<int> { 3, 1, 2 })));
+            Assert.Null(SpcfTypeConversionUtilities.CreateUniqueListFromList<string>(null));
         }
 
         [Fact]

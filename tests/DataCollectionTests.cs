@@ -90,6 +90,9 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             Assert.False(map.ContainsKey("k2"));
             Assert.Null(map.Remove("k2"));
             Assert.Throws<SpcfArgumentNullException>(() => map.Add(null, "v"));
+
+            ISpcfDataMap<string, int> counts = SpcfDataMapFactory.CreateInstance<string, int>();
+            Assert.Equal(0, counts.GetItem("k"));
         }
 
         [Fact]
@@ -169,6 +172,36 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
 
             Assert.True(list.RemoveTag("a@home", "Home"));
             Assert.Equal(new[] { "c@home" }, Items.Of(list.GetAllValues("Home").Iterator));
+
+            ISpcfTaggedValueDataList<int> numbers = SpcfTaggedValueDataListFactory.CreateInstance<int, SpcfTaggedValue<int>>();
+            ((SpcfTaggedValueDataListImpl<int, SpcfTaggedValue<int>>)numbers).Add(new SpcfTaggedValue<int>(7));
+            Assert.False(numbers.IsTagUsed("Home"));
+        }
+
+        [Fact]
+        public void TaggedValueListBoundAsBindingListReportsEachChange()
+        {
+            SpcfTaggedValueDataListImpl<string, SpcfTaggedValue<string>> list = (SpcfTaggedValueDataListImpl<string, SpcfTaggedValue<string>>)SpcfTaggedValueDataListFactory.CreateInstance<string, SpcfTaggedValue<string>>();
+            ICollection<SpcfTaggedValue<string>> collection = list;
+            List<ListChangedEventArgs> changes = new List<ListChangedEventArgs>();
+            list.ListChanged += (sender, e) => changes.Add(e);
+            list.EnableDirtyTracking();
+            SpcfTaggedValue<string> a = new SpcfTaggedValue<string>("a");
+            SpcfTaggedValue<string> b = new SpcfTaggedValue<string>("b");
+
+            list.Add(a);
+            collection.Add(b);
+            Assert.True(list.Remove(a));
+            Assert.True(collection.Remove(b));
+            list.ClearDirty();
+            Assert.False(list.Remove(a));
+            Assert.False(collection.Remove(b));
+            Assert.False(list.IsDirty());
+            list.Clear();
+
+            Assert.Equal(new[] { ListChangedType.ItemAdded, ListChangedType.ItemAdded, ListChangedType.ItemDeleted, ListChangedType.ItemDeleted, ListChangedType.Reset },
+                changes.ConvertAll(e => e.ListChangedType));
+            Assert.Equal(new[] { 0, 1, 0, 0, -1 }, changes.ConvertAll(e => e.NewIndex));
         }
 
         [Fact]
@@ -259,6 +292,18 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccessUtil.Tests
             map.Add("k", "v");
             Assert.True(map.IsDirty());
             Assert.Throws<SpcfArgumentNullException>(() => map.RegisterCollectionChangedNotifier(null));
+
+            ISpcfTaggedValueDataSet<string> taggedSet = SpcfTaggedValueDataSetFactory.CreateInstance<string>();
+            ((SpcfTaggedValueDataSetImpl<string>)taggedSet).Add(new SpcfTaggedValue<string>("a"));
+            taggedSet.EnableDirtyTracking();
+            taggedSet.Default = "a";
+            Assert.True(taggedSet.IsDirty());
+
+            ISpcfTaggedValueDataList<string> taggedList = SpcfTaggedValueDataListFactory.CreateInstance<string, SpcfTaggedValue<string>>();
+            ((SpcfTaggedValueDataListImpl<string, SpcfTaggedValue<string>>)taggedList).Add(new SpcfTaggedValue<string>("a"));
+            taggedList.EnableDirtyTracking();
+            taggedList.Default = "a";
+            Assert.True(taggedList.IsDirty());
         }
 
         [Fact]

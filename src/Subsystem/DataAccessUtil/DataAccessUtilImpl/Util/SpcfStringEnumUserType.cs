@@ -58,6 +58,11 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
         protected void SetEnumClassName(string enumClassName)
 		{
 			Type enumClass = System.Type.GetType(enumClassName);
+
+			if (enumClass == null)
+			{
+				throw new MappingException(enumClassName + " could not be found");
+			}
 			
 			if (enumClass.IsEnum)
 			{

@@ -158,6 +158,11 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
 		/// <returns>The resulting Platform Foundations List. A null input for list should result in a null return value.</returns>
         public static SpcfList<T> CreateUniqueListFromList<T>(IList<T> list)
 		{
+            if (list == null)
+            {
+                return null;
+            }
+
             SpcfList<T> returnValue = CreateSpcfArrayListFromList<T>(list);
             SpcfSet<T> setValue = SpcfFactory.Instance.CreateHashSet<T>(returnValue);
 
@@ -166,11 +171,14 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
             if (!isSetSameSizeAsList)
             {
                 SpcfList<T> uniqueList = SpcfFactory.Instance.CreateArrayList<T>(setValue.Size);
-                ISpcfIterator<T> iter = setValue.Iterator;
+                HashSet<T> seen = new HashSet<T>();
 
-                while (iter.HasNext())
+                foreach (T item in list)
                 {
-                    uniqueList.Add(iter.Next());
+                    if (seen.Add(item))
+                    {
+                        uniqueList.Add(item);
+                    }
                 }
 
                 returnValue = uniqueList;

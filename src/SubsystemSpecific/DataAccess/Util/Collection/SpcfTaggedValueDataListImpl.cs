@@ -162,7 +162,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 			while (taggedValueIter.HasNext()) {
 				ISpcfTaggedValue<T> taggedValue = (ISpcfTaggedValue<T>)taggedValueIter.Next();
 				if (taggedValue != null) {
-					if (taggedValue.Value.Equals(tvalue)) {
+					if (Equals(taggedValue.Value, tvalue)) {
 						retValue = (SpcfTaggedValue<T>)taggedValue;
                         return retValue;
 					}
@@ -226,7 +226,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
         }
 
 		public override bool IsTagUsed(String tag) {
-			return (GetValue(tag)!=null);
+			return (GetAllValues(tag).Size > 0);
 		}
 
 		#endregion Business methods
@@ -302,7 +302,9 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 					(SpcfArchitectureModuleEnum.DataAccess).Id);
 			}
 			RegisterDirty();
-			return mSpcfDataList.Add(obj);
+			bool added = mSpcfDataList.Add(obj);
+			Notify(System.ComponentModel.ListChangedType.ItemAdded, mSpcfDataList.Size - 1);
+			return added;
 		}
 
         public sealed override void Clear() {
@@ -312,6 +314,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 			}
 			RegisterDirty();
 			mSpcfDataList.Clear();
+			Notify(System.ComponentModel.ListChangedType.Reset, -1);
 		}
 
         public bool Remove(Object obj) {
@@ -320,8 +323,14 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 				throw new SpcfInvalidOperationException("Cannot remove from unmodifiable tagged-value data list",
 					(SpcfArchitectureModuleEnum.DataAccess).Id);
 			}
+			int index = mSpcfDataList.ToSpecific().IndexOf((TV)obj);
+			if (index < 0) {
+				return false;
+			}
 			RegisterDirty();
-			return mSpcfDataList.Remove(obj);
+			mSpcfDataList.ToSpecific().RemoveAt(index);
+			Notify(System.ComponentModel.ListChangedType.ItemDeleted, index);
+			return true;
 		}
 		#endregion IList Members
 
@@ -393,6 +402,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
                         current.DefaultValue = false;
                     }
                     // Set the new default
+                    RegisterDirty();
                     theValue.DefaultValue = true;
                 }
                 else
@@ -548,8 +558,8 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 				throw new SpcfInvalidOperationException("Cannot remove at index from unmodifiable data list",
 					(SpcfArchitectureModuleEnum.DataAccess).Id);
 			}
-			RegisterDirty();
 			mSpcfDataList.ToSpecific().RemoveAt(index);
+			RegisterDirty();
 			Notify(System.ComponentModel.ListChangedType.ItemDeleted, index);
         }
 
@@ -616,6 +626,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 			}
 			RegisterDirty();
             mSpcfDataList.ToSpecific().Add(item);
+            Notify(System.ComponentModel.ListChangedType.ItemAdded, mSpcfDataList.ToSpecific().Count - 1);
         }
 
         bool System.Collections.Generic.ICollection<TV>.Remove(TV item)
@@ -624,8 +635,14 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 				throw new SpcfInvalidOperationException("Cannot remove from unmodifiable data list",
 					(SpcfArchitectureModuleEnum.DataAccess).Id);
 			}
+            int index = mSpcfDataList.ToSpecific().IndexOf(item);
+            if (index < 0) {
+                return false;
+            }
 			RegisterDirty();
-            return mSpcfDataList.ToSpecific().Remove(item);
+            mSpcfDataList.ToSpecific().RemoveAt(index);
+            Notify(System.ComponentModel.ListChangedType.ItemDeleted, index);
+            return true;
         }
 
         #endregion
@@ -847,8 +864,8 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 				throw new SpcfInvalidOperationException("Cannot remove from unmodifiable data list",
 					(SpcfArchitectureModuleEnum.DataAccess).Id);
 			}
-			RegisterDirty();
 			mSpcfDataList.ToSpecific().RemoveAt(index);
+			RegisterDirty();
 			Notify(System.ComponentModel.ListChangedType.ItemDeleted, index);
 		}
 

@@ -333,8 +333,8 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
 				throw new SpcfInvalidOperationException ("Cannot remove at index from unmodifiable data list", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 
-			registerDirty ();
 			this.mThirdParty.RemoveAt (index);
+			registerDirty ();
 			
 			this.Notify (ListChangedType.ItemDeleted, index);
 		}
@@ -684,8 +684,8 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
 				throw new SpcfInvalidOperationException ("Cannot remove from unmodifiable data list", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 
-			registerDirty ();
 			this.mThirdParty.RemoveAt (index);
+			registerDirty ();
 
 			this.Notify (ListChangedType.ItemDeleted, index);
 		}

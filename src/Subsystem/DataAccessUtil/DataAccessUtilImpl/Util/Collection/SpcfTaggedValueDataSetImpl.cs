@@ -166,9 +166,10 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
 
 			// if set returns false, it is because the same value is already be contained in the set
 			// so just return true because, technically, the add "succeeded"
-			RegisterDirty();
-
-			mThirdParty.Add(obj);
+			if (mThirdParty.Add(obj))
+			{
+				RegisterDirty();
+			}
 			
 			return true;
 		}
@@ -194,9 +195,10 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
                 throw new SpcfInvalidOperationException("Cannot remove from unmodifiable data set", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 
-			RegisterDirty();
-			
-			mThirdParty.Remove(obj);
+			if (mThirdParty.Remove(obj))
+			{
+				RegisterDirty();
+			}
 			
 			return true;
 		}
@@ -302,6 +304,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
                         defTv.DefaultValue = false;
 					}
 
+                    RegisterDirty();
                     tv.DefaultValue = true;
 				}
 				else
@@ -381,7 +384,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
 
 				if ( tv != null )
 				{
-					if ( tv.Value.Equals(value) )
+					if ( Equals(tv.Value, value) )
 					{
                         returnTv = tv;
                         break;

@@ -255,7 +255,13 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
     {
       SpcfParamValidator.CheckIsNotNull(key, "key");
 
-      return (V) mThirdParty[key];
+      object val = mThirdParty[key];
+      if (val != null)
+      {
+        return (V) val;
+      }
+
+      return default(V);
     }
 
     public override int Size
@@ -413,7 +419,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
           retVal.KeyItem = item.Key;
           if (item.Value != null)
           {
-            retVal.ValueItem = (V) item.Value;
+            retVal.ValueItem = item.Value;
           }
           return retVal;
         }

@@ -176,9 +176,10 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
       }
 
       // if the set already holds the item, it keeps the one it has: the add "succeeded"
-      registerDirty();
-
-      mThirdParty.Add(obj);
+      if (mThirdParty.Add(obj))
+      {
+        registerDirty();
+      }
 
       return true;
     }
