@@ -323,14 +323,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 				throw new SpcfInvalidOperationException("Cannot remove from unmodifiable tagged-value data list",
 					(SpcfArchitectureModuleEnum.DataAccess).Id);
 			}
-			int index = mSpcfDataList.ToSpecific().IndexOf((TV)obj);
-			if (index < 0) {
-				return false;
-			}
-			RegisterDirty();
-			mSpcfDataList.ToSpecific().RemoveAt(index);
-			Notify(System.ComponentModel.ListChangedType.ItemDeleted, index);
-			return true;
+			return ((System.Collections.Generic.ICollection<TV>)this).Remove((TV)obj);
 		}
 		#endregion IList Members
 
