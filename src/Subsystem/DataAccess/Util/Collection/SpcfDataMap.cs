@@ -25,16 +25,16 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
         public abstract int Size { get; }
         public abstract Type TypeOfTVal { get; }
         public abstract bool IsNotifierSet();
-        public abstract void RegisterCollectionChangedNotifier(ISpcfCollectionChangedNotifier a);
+        public abstract void RegisterCollectionChangedNotifier(ISpcfCollectionChangedNotifier notifier);
         public abstract bool IsUnmodifiable();
         public abstract void SetUnmodifiable();
         public abstract void EnableDirtyTracking();
         public abstract void ClearDirty();
         public abstract bool IsDirty();
         public abstract void Clear();
-        public abstract TVal GetItem(TKey a);
-        public abstract bool ContainsKey(Object a);
-        public abstract TVal Remove(TKey a);
-        public abstract TVal Add(TKey a, TVal b);
+        public abstract TVal GetItem(TKey key);
+        public abstract bool ContainsKey(Object key);
+        public abstract TVal Remove(TKey key);
+        public abstract TVal Add(TKey key, TVal val);
     }
 }

@@ -24,15 +24,15 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
         public abstract Type TypeOfT { get; }
         public abstract int Size { get; }
         public abstract bool IsNotifierSet();
-        public abstract void RegisterCollectionChangedNotifier(ISpcfCollectionChangedNotifier a);
+        public abstract void RegisterCollectionChangedNotifier(ISpcfCollectionChangedNotifier notifier);
         public abstract bool IsUnmodifiable();
         public abstract void SetUnmodifiable();
         public abstract void EnableDirtyTracking();
         public abstract void ClearDirty();
         public abstract bool IsDirty();
         public abstract void Clear();
-        public abstract bool Remove(Object a);
-        public abstract bool Contains(Object a);
-        public abstract bool Add(T a);
+        public abstract bool Remove(Object obj);
+        public abstract bool Contains(Object obj);
+        public abstract bool Add(T obj);
     }
 }

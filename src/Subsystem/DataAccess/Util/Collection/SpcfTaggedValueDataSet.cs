@@ -25,16 +25,16 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
         public abstract Type TypeOfT { get; }
         public abstract int Size { get; }
         public abstract void EnableDirtyTracking();
-        public abstract void RegisterCollectionChangedNotifier(ISpcfCollectionChangedNotifier a);
+        public abstract void RegisterCollectionChangedNotifier(ISpcfCollectionChangedNotifier notifier);
         public abstract bool IsNotifierSet();
         public abstract bool IsUnmodifiable();
         public abstract void SetUnmodifiable();
         public abstract void ClearDirty();
         public abstract bool IsDirty();
         public abstract void Clear();
-        public abstract bool IsTagUsed(String a);
-        public abstract T GetValue(String a);
-        public abstract bool RemoveTag(T a, String b);
-        public abstract void AddTag(T a, String b);
+        public abstract bool IsTagUsed(String tag);
+        public abstract T GetValue(String tag);
+        public abstract bool RemoveTag(T val, String tag);
+        public abstract void AddTag(T val, String tag);
     }
 }
