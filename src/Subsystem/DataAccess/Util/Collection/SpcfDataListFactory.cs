@@ -15,25 +15,19 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
 
         public static ISpcfDataList<T> CreateInstance<T>()
         {
-            SpcfDataListFactoryImpl instn = new SpcfDataListFactoryImpl();
-
-            return instn.CreateFactoryInstance<T>();
+            return new SpcfDataListFactoryImpl().CreateFactoryInstance<T>();
         }
 
         public static ISpcfDataList<T> CreateInstance<T>(SpcfClass[] typeParams)
         {
-            SpcfDataListFactoryImpl instn = new SpcfDataListFactoryImpl();
-
-            return instn.CreateFactoryInstance<T>(typeParams);
+            return new SpcfDataListFactoryImpl().CreateFactoryInstance<T>(typeParams);
         }
 
         public static ISpcfDataList<T> CreateInstance<T>(Type typeOfT)
         {
-            SpcfDataListFactoryImpl instn = new SpcfDataListFactoryImpl();
-
             SpcfClass[] typeParams = new SpcfClass[]{SpcfClass.CreateInstance(typeOfT)};
 
-            return instn.CreateFactoryInstance<T>(typeParams);
+            return new SpcfDataListFactoryImpl().CreateFactoryInstance<T>(typeParams);
         }
     }
 }

@@ -16,26 +16,20 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
         
         public static ISpcfDataMap<TKey, TVal> CreateInstance<TKey, TVal>()
         {
-            SpcfDataMapFactoryImpl instn = new SpcfDataMapFactoryImpl();
-
-            return instn.CreateFactoryInstance<TKey, TVal>();
+            return new SpcfDataMapFactoryImpl().CreateFactoryInstance<TKey, TVal>();
         }
 
 
         public static ISpcfDataMap<TKey, TVal> CreateInstance<TKey, TVal>(SpcfClass[] typeParams)
         {
-            SpcfDataMapFactoryImpl instn = new SpcfDataMapFactoryImpl();
-
-            return instn.CreateFactoryInstance<TKey, TVal>(typeParams);
+            return new SpcfDataMapFactoryImpl().CreateFactoryInstance<TKey, TVal>(typeParams);
         }
 
         public static ISpcfDataMap<TKey, TVal> CreateInstance<TKey, TVal>(Type typeOfK, Type typeOfV)
         {
-            SpcfDataMapFactoryImpl instn = new SpcfDataMapFactoryImpl();
-
             SpcfClass[] typeParams = new SpcfClass[]{SpcfClass.CreateInstance(typeOfK), SpcfClass.CreateInstance(typeOfV)};
 
-            return instn.CreateFactoryInstance<TKey, TVal>(typeParams);
+            return new SpcfDataMapFactoryImpl().CreateFactoryInstance<TKey, TVal>(typeParams);
         }
     }
 }

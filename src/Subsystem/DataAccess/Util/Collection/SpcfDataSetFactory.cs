@@ -18,32 +18,24 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
 
         public static ISpcfDataSet<T> CreateInstance<T>()
         {
-            SpcfDataSetFactoryImpl instn = new SpcfDataSetFactoryImpl();
-
-            return instn.CreateFactoryInstance<T>();
+            return new SpcfDataSetFactoryImpl().CreateFactoryInstance<T>();
         }
 
         public static ISpcfDataSet<T> CreateInstance<T>(ISpcfComparator<T> comparator)
         {
-            SpcfDataSetFactoryImpl instn = new SpcfDataSetFactoryImpl();
-
-            return instn.CreateFactoryInstance<T>(comparator);
+            return new SpcfDataSetFactoryImpl().CreateFactoryInstance<T>(comparator);
         }
 
         public static ISpcfDataSet<T> CreateInstance<T>(SpcfClass[] typeParams)
         {
-            SpcfDataSetFactoryImpl instn = new SpcfDataSetFactoryImpl();
-
-            return instn.CreateFactoryInstance<T>(typeParams);
+            return new SpcfDataSetFactoryImpl().CreateFactoryInstance<T>(typeParams);
         }
 
         public static ISpcfDataSet<T> CreateInstance<T>(Type typeOfT)
         {
-            SpcfDataSetFactoryImpl instn = new SpcfDataSetFactoryImpl();
-
             SpcfClass[] typeParams = new SpcfClass[]{SpcfClass.CreateInstance(typeOfT)};
 
-            return instn.CreateFactoryInstance<T>(typeParams);
+            return new SpcfDataSetFactoryImpl().CreateFactoryInstance<T>(typeParams);
         }
     }
 }

@@ -16,25 +16,19 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
 
         public static ISpcfTaggedValueDataList<T> CreateInstance<T, TV>() where TV : ISpcfTaggedValue<T>
         {
-            SpcfTaggedValueDataListFactoryImpl instn = new SpcfTaggedValueDataListFactoryImpl();
-
-            return instn.CreateFactoryInstance<T, TV>();
+            return new SpcfTaggedValueDataListFactoryImpl().CreateFactoryInstance<T, TV>();
         }
 
         public static ISpcfTaggedValueDataList<T> CreateInstance<T, TV>(SpcfClass[] typeParams) where TV : ISpcfTaggedValue<T>
         {
-            SpcfTaggedValueDataListFactoryImpl instn = new SpcfTaggedValueDataListFactoryImpl();
-
-            return instn.CreateFactoryInstance<T, TV>(typeParams);
+            return new SpcfTaggedValueDataListFactoryImpl().CreateFactoryInstance<T, TV>(typeParams);
         }
 
         public static ISpcfTaggedValueDataList<T> CreateInstance<T, TV>(Type typeOfTV) where TV : ISpcfTaggedValue<T>
         {
-            SpcfTaggedValueDataListFactoryImpl instn = new SpcfTaggedValueDataListFactoryImpl();
-
             SpcfClass[] typeParams = new SpcfClass[]{SpcfClass.CreateInstance(typeOfTV)};
 
-            return instn.CreateFactoryInstance<T, TV>(typeParams);
+            return new SpcfTaggedValueDataListFactoryImpl().CreateFactoryInstance<T, TV>(typeParams);
         }
     }
 }

@@ -16,25 +16,19 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Collection
 
         public static ISpcfTaggedValueDataSet<T> CreateInstance<T>()
         {
-            SpcfTaggedValueDataSetFactoryImpl instn = new SpcfTaggedValueDataSetFactoryImpl();
-
-            return instn.CreateFactoryInstance<T>();
+            return new SpcfTaggedValueDataSetFactoryImpl().CreateFactoryInstance<T>();
         }
 
         public static ISpcfTaggedValueDataSet<T> CreateInstance<T>(SpcfClass[] typeParams)
         {
-            SpcfTaggedValueDataSetFactoryImpl instn = new SpcfTaggedValueDataSetFactoryImpl();
-
-            return instn.CreateFactoryInstance<T>(typeParams);
+            return new SpcfTaggedValueDataSetFactoryImpl().CreateFactoryInstance<T>(typeParams);
         }
 
         public static ISpcfTaggedValueDataSet<T> CreateInstance<T>(Type typeOfT)
         {
-            SpcfTaggedValueDataSetFactoryImpl instn = new SpcfTaggedValueDataSetFactoryImpl();
-
             SpcfClass[] typeParams = new SpcfClass[]{SpcfClass.CreateInstance(typeOfT)};
 
-            return instn.CreateFactoryInstance<T>(typeParams);
+            return new SpcfTaggedValueDataSetFactoryImpl().CreateFactoryInstance<T>(typeParams);
         }
     }
 }
