@@ -19,12 +19,12 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// Constructor that must be called to obtain an instance of a SpcfCriteria. Using a provided class type,
         /// criteria will be built to retrieve instances of that class.
         /// </summary>
-        /// <param name="c">The type of class this criteria should be used to retrive.</param>
-        public SpcfCriteria(System.Type c)
+        /// <param name="criteriaClass">The type of class this criteria should be used to retrive.</param>
+        public SpcfCriteria(System.Type criteriaClass)
         {
-            SpcfParamValidator.CheckIsNotNull(c, "c", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(criteriaClass, "criteriaClass", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 
-            this.mClass = c;
+            this.mClass = criteriaClass;
 
             this.mExpressions = SpcfArrayList<object>.CreateInstance<ISpcfExpression>();
             this.mOrders = SpcfArrayList<object>.CreateInstance<SpcfCriteriaOrder>();
@@ -39,13 +39,13 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// <param name="expressions">The list of expressions to be added to the ands.</param>
         public virtual void AddExpressions(SpcfList<ISpcfExpression> expressions)
         {
-            SpcfParamValidator.CheckIsNotNull(expressions, "expressions", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(expressions, "expressions", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 
             ISpcfIterator<ISpcfExpression> iter = expressions.Iterator;
 
             while (iter.HasNext())
             {
-                SpcfParamValidator.CheckIsNotNull(iter.Next(), "expression", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+                SpcfParamValidator.CheckIsNotNull(iter.Next(), "expression", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
             }
 
             mExpressions.AddAll(expressions);
@@ -57,7 +57,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// <param name="expression">The expressions to be added.</param>
         public virtual void AddExpression(ISpcfExpression expression)
         {
-            SpcfParamValidator.CheckIsNotNull(expression, "expression", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(expression, "expression", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 
             mExpressions.Add(expression);
         }
@@ -68,7 +68,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// <param name="expression">The expression to be removed.</param>
         public virtual void RemoveExpression(ISpcfExpression expression)
         {
-            SpcfParamValidator.CheckIsNotNull(expression, "expression", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(expression, "expression", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 
             mExpressions.Remove(expression);
         }
@@ -79,12 +79,12 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// <param name="orders">The orders to be added to the criteria.</param>
         public virtual void AddOrders(SpcfList<SpcfCriteriaOrder> orders)
         {
-            SpcfParamValidator.CheckIsNotNull(orders, "orders", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(orders, "orders", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 
             ISpcfIterator<SpcfCriteriaOrder> iter = orders.Iterator;
             while (iter.HasNext())
             {
-                SpcfParamValidator.CheckIsNotNull(iter.Next(), "order", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+                SpcfParamValidator.CheckIsNotNull(iter.Next(), "order", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
             }
 
             mOrders.AddAll(orders);
@@ -96,7 +96,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// <param name="order">An order to add to the criteria.</param>
         public virtual void AddOrder(SpcfCriteriaOrder order)
         {
-            SpcfParamValidator.CheckIsNotNull(order, "order", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(order, "order", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 
             mOrders.Add(order);
         }
@@ -107,7 +107,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// <param name="order">An order to be removed from the criteria.</param>
         public virtual void RemoveOrder(SpcfCriteriaOrder order)
         {
-            SpcfParamValidator.CheckIsNotNull(order, "order", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(order, "order", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 
             mOrders.Remove(order);
         }
@@ -118,12 +118,12 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// <param name="paths">The paths to be added to the criteria.</param>
         public virtual void AddPaths(SpcfList<SpcfPath> paths)
         {
-            SpcfParamValidator.CheckIsNotNull(paths, "paths", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(paths, "paths", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
 
             ISpcfIterator<SpcfPath> iter = paths.Iterator;
             while (iter.HasNext())
             {
-                SpcfParamValidator.CheckIsNotNull(iter.Next(), "path", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+                SpcfParamValidator.CheckIsNotNull(iter.Next(), "path", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
             }
 
             mPaths.AddAll(paths);
@@ -135,7 +135,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// <param name="path">A path to add to the criteria.</param>
         public virtual void AddPath(SpcfPath path)
         {
-            SpcfParamValidator.CheckIsNotNull(path, "path", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(path, "path", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
             
             mPaths.Add(path);
         }
@@ -146,7 +146,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         /// <param name="path">A path to be removed from the criteria.</param>
         public virtual void RemovePath(SpcfPath path)
         {
-            SpcfParamValidator.CheckIsNotNull(path, "path", 0, 0, (int)SpcfArchitectureModuleEnum.DataAccess.Id);
+            SpcfParamValidator.CheckIsNotNull(path, "path", 0, 0, SpcfArchitectureModuleEnum.DataAccess.Id);
             
             mPaths.Remove(path);
         }
@@ -217,7 +217,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
                 {
                     throw new SpcfIllegalArgumentException("Cannot set First Result less than 0 unless it is set to -1"
                         , 0, 0
-                        ,(int) SpcfArchitectureModuleEnum.DataAccess.Id
+                        ,SpcfArchitectureModuleEnum.DataAccess.Id
                         );
                 }
 
@@ -237,7 +237,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
                 {
                     throw new SpcfIllegalArgumentException("Cannot set Max Results less than 1 unless it is set to -1"
                         , 0, 0
-                        , (int)SpcfArchitectureModuleEnum.DataAccess.Id
+                        , SpcfArchitectureModuleEnum.DataAccess.Id
                     );
                 }
 

@@ -29,7 +29,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
             SpcfParamValidator.CheckIsNotNull(
                     propertyId, "propertyId",
                     0, 0,
-                    (int) SpcfArchitectureModuleEnum.DataAccess.Id);
+                    SpcfArchitectureModuleEnum.DataAccess.Id);
 
             mPropertyId = propertyId;
             mAscending = ascending;
@@ -44,7 +44,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
             SpcfParamValidator.CheckIsNotNull(
                     propertyId, "propertyId",
                     0, 0,
-                    (int) SpcfArchitectureModuleEnum.DataAccess.Id);
+                    SpcfArchitectureModuleEnum.DataAccess.Id);
             
             mPropertyId = propertyId;
         }

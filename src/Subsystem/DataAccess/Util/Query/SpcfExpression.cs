@@ -22,7 +22,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         {
             SpcfParamValidator.CheckIsNotNull(expressionType, "expressionType",
                 0, 0,
-                (int) SpcfArchitectureModuleEnum.DataAccess.Id);
+                SpcfArchitectureModuleEnum.DataAccess.Id);
 
             mExpressionType = expressionType;
         }
@@ -300,7 +300,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         {
             SpcfParamValidator.CheckIsNotNull(propertyId, "propertyId",
                 0, 0,
-                (int) SpcfArchitectureModuleEnum.DataAccess.Id);
+                SpcfArchitectureModuleEnum.DataAccess.Id);
 
             mPropertyId = propertyId;
         }
@@ -361,10 +361,10 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
         {
             SpcfParamValidator.CheckIsNotNull(lowValue, "lowValue",
                 0, 0,
-                (int) SpcfArchitectureModuleEnum.DataAccess.Id);
+                SpcfArchitectureModuleEnum.DataAccess.Id);
             SpcfParamValidator.CheckIsNotNull(highValue, "highValue",
                 0, 0,
-                (int) SpcfArchitectureModuleEnum.DataAccess.Id);
+                SpcfArchitectureModuleEnum.DataAccess.Id);
 
             mLowValue = lowValue;
             mHighValue = highValue;
