@@ -13,7 +13,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util.Query
 		{
 			get
 			{
-				return "__DynamicValues";
+				return SpcfDynamicEntityDataConversionUtilities.DynamicValuesProperty;
 			}
 		}
 	}
