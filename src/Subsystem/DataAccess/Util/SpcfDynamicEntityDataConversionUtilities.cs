@@ -97,14 +97,12 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util
 		 }
 		 catch (System.Exception e)
 		 {
-			object[] @params = new object[] { "Could not convert '", propertyValue.ToString(), "' to string representation of value of type '", propertyType, "':" };
-			throw new SpcfDynamicEntityDataException(string.Concat(@params), e);
+			throw new SpcfDynamicEntityDataException(string.Concat("Could not convert '", propertyValue.ToString(), "' to string representation of value of type '", propertyType, "':"), e);
 		 }
 
 		 if (!isSupportedType)
 		 {
-			object[] @params = new object[] { "Unsupported Property type '", propertyType, "' for string representation of value '", propertyValue.ToString(), "'" };
-			throw new SpcfDynamicEntityDataException(string.Concat(@params));
+			throw new SpcfDynamicEntityDataException(string.Concat("Unsupported Property type '", propertyType, "' for string representation of value '", propertyValue.ToString(), "'"));
 		 }
 
 		 return returnValue;
@@ -176,14 +174,12 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util
 		 }
 		 catch (System.Exception e)
 		 {
-			object[] @params = new object[] { "Could not convert value string '", valueString, "' to value of type '", propertyType, "': " };
-			throw new SpcfDynamicEntityDataException(string.Concat(@params), e);
+			throw new SpcfDynamicEntityDataException(string.Concat("Could not convert value string '", valueString, "' to value of type '", propertyType, "': "), e);
 		 }
 
 		 if (!isSupportedType)
 		 {
-			object[] @params = new object[] { "Unsupported Property type '", propertyType, "' for value string '", valueString, "'" };
-			throw new SpcfDynamicEntityDataException(string.Concat(@params));
+			throw new SpcfDynamicEntityDataException(string.Concat("Unsupported Property type '", propertyType, "' for value string '", valueString, "'"));
 		 }
 
 		 return returnValue;
@@ -235,53 +231,50 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util
 
 		 if (!WillConvertToLongForQueries(propertyType, 0))
 		 {
-			object[] @params = new object[] { "Unsupported Property type '", propertyType, "' to convert to long for value '", propertyValue.ToString(), "'" };
-			throw new SpcfDynamicEntityDataException(string.Concat(@params));
+			throw new SpcfDynamicEntityDataException(string.Concat("Unsupported Property type '", propertyType, "' to convert to long for value '", propertyValue.ToString(), "'"));
 		 }
 
-		 long result;
+		 long result = 0;
 		 try
 		 {
-			long tResult = 0;
-
 			if (typeof(int).Equals(propertyType))
 			{
-			   tResult = Convert.ToInt64(Convert.ToString(propertyValue));
+			   result = Convert.ToInt64(Convert.ToString(propertyValue));
 			}
 			else if (typeof(long).Equals(propertyType))
 			{
-			   tResult = ((long?) propertyValue).Value;
+			   result = (long) propertyValue;
 			}
 			else if (typeof(double).Equals(propertyType))
 			{
-			   long tl = SpcfMath.DoubleToLongBits((double) propertyValue);
+			   long longBits = SpcfMath.DoubleToLongBits((double) propertyValue);
 			   if ((double) propertyValue == double.NegativeInfinity)
 			   {
-				  tResult = long.MinValue;
+				  result = long.MinValue;
 			   }
 			   else if ((double) propertyValue < 0)
 			   {
-				  tResult = long.MinValue - tl;
+				  result = long.MinValue - longBits;
 			   }
 			   else
 			   {
-				  tResult = tl;
+				  result = longBits;
 			   }
 			}
 			else if (typeof(bool).Equals(propertyType))
 			{
 			   if ((bool) propertyValue)
 			   {
-				  tResult = 1;
+				  result = 1;
 			   }
 			   else
 			   {
-				  tResult = 0;
+				  result = 0;
 			   }
 			}
 			else if (typeof(SpcfCalendar).Equals(propertyType))
 			{
-			   tResult = Convert.ToInt64(((SpcfCalendar) propertyValue).TimeInMilliseconds);
+			   result = Convert.ToInt64(((SpcfCalendar) propertyValue).TimeInMilliseconds);
 			}
 			else if (typeof(SpcfDecimal).Equals(propertyType) || typeof(SpcfItemizableDecimal).Equals(propertyType) || typeof(SpcfMoney).Equals(propertyType))
 			{
@@ -310,15 +303,15 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util
 					  performWhole = false;
 					  if (cNumber.Equals("-Infinity"))
 					  {
-						 tResult = long.MinValue;
+						 result = long.MinValue;
 					  }
 					  else if (cNumber.Equals("Infinity"))
 					  {
-						 tResult = long.MaxValue - 1;
+						 result = long.MaxValue - 1;
 					  }
 					  else if (cNumber.Equals("NAN"))
 					  {
-						 tResult = 0x7FFFFFFFFFFFFFFFL;
+						 result = long.MaxValue;
 					  }
 					  else
 					  {
@@ -331,7 +324,7 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util
 						else
 						{
 						 // Simple long
-						 tResult = Convert.ToInt64(cNumber);
+						 result = Convert.ToInt64(cNumber);
 						}
 					  }
 					}
@@ -349,14 +342,11 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util
 					  // Account for a decimal space
 					  if (cNumber.Length > maxResult + 1)
 					  {
-						 object[] @params = new object[] { "Cannot convert value of type '", propertyType, "' to long for query because decimal value '", cNumber, "' exceeds ", maxResult, " digits" };
-						 throw new SpcfDynamicEntityDataException(string.Concat(@params));
+						 throw new SpcfDynamicEntityDataException(string.Concat("Cannot convert value of type '", propertyType, "' to long for query because decimal value '", cNumber, "' exceeds ", maxResult, " digits"));
 					  }
 
 					  string wholeNumber = cNumber.Substring(0, decimalPlace);
-					  string decimalNumber;
-
-					   decimalNumber = cNumber.Substring(decimalPlace + 1);
+					  string decimalNumber = cNumber.Substring(decimalPlace + 1);
 
 					  decimalNumber = decimalNumber + "00000000";
 
@@ -364,17 +354,15 @@ namespace Intuit.Spc.Foundations.Subsystem.DataAccess.Util
 
 					  if (cNumber.Length > maxResult)
 					  {
-						 tResult = Convert.ToInt64(cNumber.Substring(0, maxResult));
+						 result = Convert.ToInt64(cNumber.Substring(0, maxResult));
 					  }
 					  else
 					  {
-						 tResult = Convert.ToInt64(cNumber);
+						 result = Convert.ToInt64(cNumber);
 					  }
 					}
 			   }
 			}
-
-			result = tResult;
 		 }
 		 catch (System.Exception e)
 		 {
