@@ -188,10 +188,10 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
 		}
 
         /// <summary>
-        /// Convert from SpcfDataSet to Iesi.Collections.Generic.ISet
+        /// Convert from SpcfDataSet to ISet
         /// </summary>
         /// <param name="set">SpcfDataSet to convert</param>
-        /// <returns>Iesi.Collections.Generic.ISet equivalent of SpcfDataSet</returns>
+        /// <returns>ISet equivalent of SpcfDataSet</returns>
         public static ISet<T> ConvertDataSetToSet<T>(ISpcfDataSet<T> set)
         {
             if (set != null)
@@ -207,8 +207,8 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
         /// <summary>
         /// Convert from ISet to SpcfDataSet
         /// </summary>
-        /// <param name="set">Iesi.Collections.Generic.ISet to convert</param>
-        /// <returns>SpcfDataSet equivalent of Iesi.Collections.Generic.ISet</returns>
+        /// <param name="set">ISet to convert</param>
+        /// <returns>SpcfDataSet equivalent of ISet</returns>
         public static SpcfDataSetImpl<T> ConvertSetToDataSet<T>(ISet<T> set)
         {
             if (set != null)
@@ -243,7 +243,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
                 if (quote)
                 {
                     builder.Append("'");
-                    builder.Append(Convert.ToString((object)item).Replace("'", "''"));
+                    builder.Append(Convert.ToString(item).Replace("'", "''"));
                     builder.Append("'");
                 }
                 else
@@ -260,6 +260,6 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
             return builder.ToString();
         }
 
-        public static readonly long BaseTicks = new DateTime(1970, 1, 1).Ticks;
+        public static readonly long BaseTicks = DateTime.UnixEpoch.Ticks;
     }
 }
