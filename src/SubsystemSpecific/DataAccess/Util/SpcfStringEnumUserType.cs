@@ -43,12 +43,12 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util
             {
                 if (parameters.ContainsKey(TypeNameParam) && parameters[TypeNameParam] != null)
                 {
-                    SetEnumClassName((string)parameters[TypeNameParam]);
+                    SetEnumClassName(parameters[TypeNameParam]);
                 }
 
                 if (parameters.ContainsKey("MaxLength") && parameters["MaxLength"] != null)
                 {
-                    mMaxLength = Int32.Parse((string)parameters["MaxLength"]);
+                    mMaxLength = Int32.Parse(parameters["MaxLength"]);
                 }
             }
 
