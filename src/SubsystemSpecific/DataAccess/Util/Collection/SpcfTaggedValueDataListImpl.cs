@@ -31,14 +31,14 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 			/// true.
 			/// </summary>
 			public ISpcfTaggedValue<T> Next() {
-                return (ISpcfTaggedValue<T>)mIterator.Next();
+                return mIterator.Next();
 			}
 
             public ISpcfTaggedValue<T> Current
             {
                 get
                 {
-                    return (ISpcfTaggedValue<T>)mIterator.Current;
+                    return mIterator.Current;
                 }
             }
 
@@ -157,14 +157,12 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		/// Identify the specific tagged-value in the list
 		/// </summary>
 		public virtual SpcfTaggedValue<T> FindTaggedValue(T tvalue) {
-			SpcfTaggedValue<T> retValue = null;
 		    ISpcfIterator<TV> taggedValueIter = mSpcfDataList.Iterator;
 			while (taggedValueIter.HasNext()) {
-				ISpcfTaggedValue<T> taggedValue = (ISpcfTaggedValue<T>)taggedValueIter.Next();
+				ISpcfTaggedValue<T> taggedValue = taggedValueIter.Next();
 				if (taggedValue != null) {
 					if (Equals(taggedValue.Value, tvalue)) {
-						retValue = (SpcfTaggedValue<T>)taggedValue;
-                        return retValue;
+						return (SpcfTaggedValue<T>)taggedValue;
 					}
 				}
 			}
@@ -178,7 +176,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		private SpcfTaggedValue<T> FindDefaultTaggedValue() {
             ISpcfIterator<TV> taggedValueIter = mSpcfDataList.Iterator;
 			while (taggedValueIter.HasNext()) {
-                ISpcfTaggedValue<T> taggedValue = (ISpcfTaggedValue<T>)taggedValueIter.Next();
+                ISpcfTaggedValue<T> taggedValue = taggedValueIter.Next();
 				if (taggedValue.IsDefaultValue()) {
 					return (SpcfTaggedValue<T>)taggedValue;
 				}
@@ -195,7 +193,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 					ISpcfIterator<string> tagIter = tags.Iterator;
                     
 					while (tagIter.HasNext()) { 
-                        if (tag.Equals((string)tagIter.Next())) {
+                        if (tag.Equals(tagIter.Next())) {
 							return taggedValue.Value;
 						}
 					}
@@ -215,7 +213,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 					ISpcfIterator<string> tagIter = tags.Iterator;
                     
 					while (tagIter.HasNext()) { 
-                        if (tag.Equals((string)tagIter.Next())) {
+                        if (tag.Equals(tagIter.Next())) {
                             alist.Add(taggedValue.Value);
                             break;
 						}

@@ -238,10 +238,8 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
 		// overriden
 		public override T GetValue(string tag)
 		{
-            foreach (ISpcfTaggedValue<T> obj in mThirdParty)
+            foreach (ISpcfTaggedValue<T> entry in mThirdParty)
             {
-                SpcfTaggedValue<T> entry = (SpcfTaggedValue<T>)obj;
-
                 ISpcfUnmodifiableDataSet<string> tags = entry.Tags;
 
                 if (tags != null)
@@ -531,7 +529,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection
 			{
 				get
 				{
-					return (ISpcfTaggedValue<T>)mIterator.Current;
+					return mIterator.Current;
 				}
 			}
 
