@@ -114,7 +114,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		public override bool RemoveTag(T tvalue, string tag) {
 
 			if (mUnmodifiable) {
-				throw new SpcfInvalidOperationException("Cannot remove tag from an unmodifiable tagged-value data list",	(SpcfArchitectureModuleEnum.DataAccess).Id);
+				throw new SpcfInvalidOperationException("Cannot remove tag from an unmodifiable tagged-value data list",	SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			// We need to validate the value; this will allow us not to assign
 			// a value to a type than its canonial form.
@@ -126,7 +126,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 				return theValue.RemoveTag(tag);
 			} else {
 				throw new SpcfIllegalArgumentException("The specified tagged data value does not exist - unable to remove tag for the specified data value",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot add tag to unmodifiable tagged-value data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			// We need to validate the value; this will allow us not to assign
 			// a value to a type than its canonial form.
@@ -146,7 +146,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 				theValue.AddTag(tag);
 			} else {
 				throw new SpcfIllegalArgumentException("The specified tagged data value does not exist - unable to add tag for the specified data value",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 		}
 
@@ -265,7 +265,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
             if (notifier == null)
             {
                 throw new SpcfArgumentNullException("Collection-changed Notifier",
-                    (SpcfArchitectureModuleEnum.DataAccess).Id);
+                    SpcfArchitectureModuleEnum.DataAccess.Id);
             }
             
             mNotifier = notifier;
@@ -284,7 +284,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
         {
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot get platform-specific list from unmodifiable tagged-value data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 
 			return mSpcfDataList.ToSpecific();
@@ -297,7 +297,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 			SpcfParamValidator.CheckIsNotNull(obj, "obj");
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot add to unmodifiable tagged-value data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			RegisterDirty();
 			bool added = mSpcfDataList.Add(obj);
@@ -308,7 +308,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
         public sealed override void Clear() {
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot clear unmodifiable tagged-value data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			RegisterDirty();
 			mSpcfDataList.Clear();
@@ -319,7 +319,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 			SpcfParamValidator.CheckIsNotNull(obj, "obj");
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot remove from unmodifiable tagged-value data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			return ((System.Collections.Generic.ICollection<TV>)this).Remove((TV)obj);
 		}
@@ -376,7 +376,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
                 if (mUnmodifiable)
                 {
                     throw new SpcfInvalidOperationException("Cannot set the default data value in an unmodifiable tagged-value data list",
-                        (SpcfArchitectureModuleEnum.DataAccess).Id);
+                        SpcfArchitectureModuleEnum.DataAccess.Id);
                 }
                 // We need to validate the value; this will allow us not to assign
                 // a value to a type than its canonical form.
@@ -399,7 +399,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
                 else
                 {
                     throw new SpcfIllegalArgumentException("The specified tagged data value does not exist - unable to set it as default data value",
-                        (SpcfArchitectureModuleEnum.DataAccess).Id);
+                        SpcfArchitectureModuleEnum.DataAccess.Id);
                 }
             }
         }
@@ -459,11 +459,11 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
                 // IMP: Sideffect - using the set method of abstract base class in the implementation
                 // - virtual method call in constructor.
                 SpcfParamValidator.CheckIsNotNullOrEmptyArray(value, "typeParams",
-                    (SpcfArchitectureModuleEnum.DataAccess).Id);
+                    SpcfArchitectureModuleEnum.DataAccess.Id);
                 if (mUnmodifiable)
                 {
                     throw new SpcfInvalidOperationException("Cannot set type parameters in unmodifiable tagged-value data list",
-                        (SpcfArchitectureModuleEnum.DataAccess).Id);
+                        SpcfArchitectureModuleEnum.DataAccess.Id);
                 }
 
                 if (value.Length == 2)
@@ -471,7 +471,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
                     if (value[0] == null || value[1] == null)
                     {
                         throw new SpcfArgumentNullException("Type parameters has null type",
-                            (SpcfArchitectureModuleEnum.DataAccess).Id);
+                            SpcfArchitectureModuleEnum.DataAccess.Id);
                     }
 
                     if (mTypeParams != null)
@@ -494,7 +494,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
                     if (value[0] == null)
                     {
                         throw new SpcfArgumentNullException("Type parameters has null type",
-                            (SpcfArchitectureModuleEnum.DataAccess).Id);
+                            SpcfArchitectureModuleEnum.DataAccess.Id);
                     }
 
                     if (mTypeParams != null)
@@ -510,7 +510,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
                 else
                 {
                     throw new SpcfIllegalArgumentException("Type parameters must have exactly one or two types",
-                        (SpcfArchitectureModuleEnum.DataAccess).Id);
+                        SpcfArchitectureModuleEnum.DataAccess.Id);
                 }
             }
         }
@@ -536,7 +536,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
         {
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot insert at index into unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			RegisterDirty();
 			mSpcfDataList.ToSpecific().Insert(index, item);
@@ -547,7 +547,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
         {
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot remove at index from unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			mSpcfDataList.ToSpecific().RemoveAt(index);
 			RegisterDirty();
@@ -564,7 +564,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
             {
 				if (mUnmodifiable) {
 					throw new SpcfInvalidOperationException("Cannot insert at index into unmodifiable data list",
-						(SpcfArchitectureModuleEnum.DataAccess).Id);
+						SpcfArchitectureModuleEnum.DataAccess.Id);
 				}
 				RegisterDirty();
 				mSpcfDataList.ToSpecific()[index] = value;
@@ -576,7 +576,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
         {
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot clear unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			RegisterDirty();
 			mSpcfDataList.ToSpecific().Clear();
@@ -613,7 +613,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
         {
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot add to unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			RegisterDirty();
             mSpcfDataList.ToSpecific().Add(item);
@@ -624,7 +624,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
         {
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot remove from unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
             int index = mSpcfDataList.ToSpecific().IndexOf(item);
             if (index < 0) {
@@ -661,13 +661,13 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		void System.ComponentModel.IBindingList.AddIndex(System.ComponentModel.PropertyDescriptor property)
 		{
 			throw new SpcfUnsupportedOperationException("AddIndex is not supported",
-				(SpcfArchitectureModuleEnum.DataAccess).Id);
+				SpcfArchitectureModuleEnum.DataAccess.Id);
 		}
 
 		object System.ComponentModel.IBindingList.AddNew()
 		{
 			throw new SpcfUnsupportedOperationException("AddNew is not supported",
-				(SpcfArchitectureModuleEnum.DataAccess).Id);
+				SpcfArchitectureModuleEnum.DataAccess.Id);
 		}
 
 		bool System.ComponentModel.IBindingList.AllowEdit
@@ -688,13 +688,13 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		void System.ComponentModel.IBindingList.ApplySort(System.ComponentModel.PropertyDescriptor property, System.ComponentModel.ListSortDirection direction)
 		{
 			throw new SpcfUnsupportedOperationException("ApplySort is not supported",
-				(SpcfArchitectureModuleEnum.DataAccess).Id);
+				SpcfArchitectureModuleEnum.DataAccess.Id);
 		}
 
 		int System.ComponentModel.IBindingList.Find(System.ComponentModel.PropertyDescriptor property, object key)
 		{
 			throw new SpcfUnsupportedOperationException("Find is not supported",
-				(SpcfArchitectureModuleEnum.DataAccess).Id);
+				SpcfArchitectureModuleEnum.DataAccess.Id);
 		}
 
 		bool System.ComponentModel.IBindingList.IsSorted
@@ -723,25 +723,25 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		void System.ComponentModel.IBindingList.RemoveIndex(System.ComponentModel.PropertyDescriptor property)
 		{
 			throw new SpcfUnsupportedOperationException("RemoveIndex is not supported",
-				(SpcfArchitectureModuleEnum.DataAccess).Id);
+				SpcfArchitectureModuleEnum.DataAccess.Id);
 		}
 
 		void System.ComponentModel.IBindingList.RemoveSort()
 		{
 			throw new SpcfUnsupportedOperationException("RemoveSort is not supported",
-				(SpcfArchitectureModuleEnum.DataAccess).Id);
+				SpcfArchitectureModuleEnum.DataAccess.Id);
 		}
 
         System.ComponentModel.ListSortDirection System.ComponentModel.IBindingList.SortDirection
 		{
 			get { throw new SpcfUnsupportedOperationException("SortDirection is not supported",
-				(SpcfArchitectureModuleEnum.DataAccess).Id); }
+				SpcfArchitectureModuleEnum.DataAccess.Id); }
 		}
 
 		System.ComponentModel.PropertyDescriptor System.ComponentModel.IBindingList.SortProperty
 		{
 			get { throw new SpcfUnsupportedOperationException("SortProperty is not supported",
-				(SpcfArchitectureModuleEnum.DataAccess).Id); }
+				SpcfArchitectureModuleEnum.DataAccess.Id); }
 		}
 
 		bool System.ComponentModel.IBindingList.SupportsChangeNotification
@@ -767,12 +767,12 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		{
 			if (!(value is TV)) {
 				throw new SpcfIllegalArgumentException("Type of object does not match type of list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot add to unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			RegisterDirty();
 			mSpcfDataList.ToSpecific().Add((TV)value);
@@ -802,12 +802,12 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		{
 			if (!(value is TV)) {
 				throw new SpcfIllegalArgumentException("Type of object does not match type of list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot insert into unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			RegisterDirty();
 			mSpcfDataList.ToSpecific().Insert(index, (TV)value);
@@ -834,12 +834,12 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		{
 			if (!(value is TV)) {
 				throw new SpcfIllegalArgumentException("Type of object does not match type of list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot remove from unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			int index = mSpcfDataList.ToSpecific().IndexOf((TV)value);
 			if (index >= 0) {
@@ -853,7 +853,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		{
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot remove from unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			mSpcfDataList.ToSpecific().RemoveAt(index);
 			RegisterDirty();
@@ -864,7 +864,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 		{
 			if (mUnmodifiable) {
 				throw new SpcfInvalidOperationException("Cannot clear unmodifiable data list",
-					(SpcfArchitectureModuleEnum.DataAccess).Id);
+					SpcfArchitectureModuleEnum.DataAccess.Id);
 			}
 			RegisterDirty();
 			mSpcfDataList.ToSpecific().Clear();
@@ -881,12 +881,12 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.DataAccess.Util.Collection {
 			{
 				if (!(value is TV)) {
 					throw new SpcfIllegalArgumentException("Type of object does not match type of list",
-						(SpcfArchitectureModuleEnum.DataAccess).Id);
+						SpcfArchitectureModuleEnum.DataAccess.Id);
 				}
 
 				if (mUnmodifiable) {
 					throw new SpcfInvalidOperationException("Cannot insert into unmodifiable data list",
-						(SpcfArchitectureModuleEnum.DataAccess).Id);
+						SpcfArchitectureModuleEnum.DataAccess.Id);
 				}
 				RegisterDirty();
 				mSpcfDataList.ToSpecific()[index] = (TV)value;
